@@ -76,6 +76,17 @@ public partial class scr_random_match_maker : Photon.MonoBehaviour
 		if(PhotonNetwork.connected) UnityEngine.MonoBehaviour.print("Golly gosh!");
 	}
 	
+	/// <summary>
+	/// Creates this client's character at a random spawn point and counts it on every client.
+	/// </summary>
+	public virtual void CreateCharacter()
+	{
+		PhotonNetwork.Instantiate("playerprefab", portals[UnityEngine.Random.Range(0, portals.Length)].position, UnityEngine.Quaternion.identity, 0);
+		((PhotonView)ScenePhotonView).RPC("AddPlayer", PhotonTargets.AllBuffered);
+		in_game = true;
+		game_started = true;
+	}
+	
 	public virtual void OnPhotonRandomJoinFailed()
 	{
 		// Creates a room with no name, visible and open, with room for up to 20 players.
