@@ -13,7 +13,7 @@ public class scr_footsteps : MonoBehaviour {
 	
 	// Use this for initialization
 	public void Start () {
-		
+		StartCoroutine(PlayStepSounds());
 	}
 	
 	// Update is called once per frame

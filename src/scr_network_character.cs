@@ -50,6 +50,7 @@ public class scr_network_character : Photon.MonoBehaviour {
 		
 		// Starts fully black and clears, hiding the spawn moment.
 		StartCoroutine(FadeOut(0.2f));//just fade out on start
+		StartCoroutine(PlayStepSounds());
 	}
 	
 	public void OnGUI() {
@@ -208,6 +209,14 @@ public class scr_network_character : Photon.MonoBehaviour {
 		}
 		
 	public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info) {
+		if (stream.isWriting) { //we own this player: send the others our pose
+			stream.SendNext(transform.position);
+			stream.SendNext(transform.rotation);
+		}
+		else { //another player's copy: receive the pose that Update eases toward
+			correctPlayerPos = (Vector3)stream.ReceiveNext();
+			correctPlayerRot = (Quaternion)stream.ReceiveNext();
+		}
 	}
 	
 	
