@@ -99,7 +99,7 @@ public static class Levels {
 		cam.AddComponent<MouseLook>();
 		cam.AddComponent<scr_head_bobber>();
 		cam.AddComponent<scr_camera_misc>();
-		obj("fx_black", obj("fx_camera", cam.transform, 0, 0, 0).transform, 0, 0, 1).AddComponent<Renderer>();
+		obj("fx_black", obj("fx_camera", cam.transform, 0, 0, 0).transform, 0, 0, 1).AddComponent<Renderer>().material.color = new Color(0, 0, 0, 1);
 		return player;
 	}
 

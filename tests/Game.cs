@@ -1,5 +1,7 @@
-// Test helper: loads the example's levels on the stand-in and captures what the game prints.
+// Test helpers: load the example's levels on the stand-in, type as on its standard input, and read
+// what the game printed.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -7,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 static class Game {
-	public static StringWriter output;
+	static StringWriter output;
 	static Game() { Levels.register(); }
 
 	public static void load(string level) {
@@ -16,11 +18,30 @@ static class Game {
 		Console.SetOut(output = new StringWriter());
 		Engine.load(level);
 	}
-	// typed as on the example's standard input
+	// the networked level, until this client's character is in the room
+	public static void join() {
+		load("scene_snow");
+		Engine.run(0.1f);
+	}
 	public static void type(params string[] lines) {
 		foreach (var line in lines) Levels.command(line);
 	}
+	// what was printed since the last call
+	public static string printed() {
+		var text = output.ToString();
+		output.GetStringBuilder().Clear();
+		return text;
+	}
 	public static GameObject player { get { return Camera.main.transform.parent.gameObject; } }
-	public static T find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+	public static bool can_control { get { return player.GetComponent<CharacterMotor>().canControl; } }
 	public static Color overlay { get { return Camera.main.transform.Find("fx_camera/fx_black").renderer.material.color; } }
+	public static T find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+}
+
+// records the messages that the scripts send to an object
+public class Receiver : MonoBehaviour {
+	public List<string> got = new List<string>();
+	public void Dialog() { got.Add("Dialog"); }
+	public void ZeroCube() { got.Add("ZeroCube"); }
+	public void BlueCube() { got.Add("BlueCube"); }
 }
