@@ -150,7 +150,7 @@ namespace UnityEngine {
 			Time.time += delta;
 			PhotonNetwork.dispatch();
 			awake_new();
-			var scripts = scene.ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(s => s.enabled).ToArray();
+			var scripts = all_scripts().Where(s => s.enabled).ToArray();
 			foreach (var s in scripts) if (started.Add(s)) call(s, "Start");
 			send(scripts, "Update");
 			foreach (var r in routines.ToArray()) if (r.frame < Time.frameCount && Time.time >= r.until) step(r);
@@ -167,8 +167,9 @@ namespace UnityEngine {
 			foreach (var g in scene.ToArray()) g.send(method, args);
 		}
 		internal static void awake_new() {
-			foreach (var s in scene.ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>())) if (awoken.Add(s)) call(s, "Awake");
+			foreach (var s in all_scripts()) if (awoken.Add(s)) call(s, "Awake");
 		}
+		static MonoBehaviour[] all_scripts() { return scene.ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray(); }
 		static void send(MonoBehaviour[] scripts, string method) {
 			foreach (var s in scripts) if (s.live && s.enabled) call(s, method);
 		}
