@@ -112,9 +112,9 @@ public class scr_network_character : Photon.MonoBehaviour {
 		}
 		// Must use the same screen point as the drawn cursor so the aimed object matches what is
 		// shown.
-		Ray ray = Camera.main.ScreenPointToRay(new Vector3(300,300,0));
+		Ray ray = Camera.main.ScreenPointToRay(new Vector3(300,Screen.height - 300,0));
 		RaycastHit hit;
-		if(Physics.Raycast(ray, out hit) && game_end != true){
+		if(photonView.isMine && Physics.Raycast(ray, out hit) && game_end != true){
 			if (hit.transform.tag == "info"){ //we have found an object
 				float obj_dist = Vector3.Distance(hit.transform.position,transform.position); //what is distance to it
 				

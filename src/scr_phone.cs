@@ -82,7 +82,7 @@ public class scr_phone : Photon.MonoBehaviour {
 	}
 	//Talk to Me - what is the plyer who call?
 	public void SetPlayer (Transform plr) {
-		((PhotonView)ScenePhotonView).RPC("set_player_net", PhotonTargets.AllBuffered, plr); //share the calling player
+		((PhotonView)ScenePhotonView).RPC("set_player_net", PhotonTargets.AllBuffered, (PhotonView)plr.GetComponent(typeof(PhotonView))); //share the calling player
 	}
 	[UnityEngine.RPC]
 	public void rpc_Ring() {

@@ -53,9 +53,9 @@ public class scr_player : UnityEngine.MonoBehaviour
 			to_quit = !to_quit;
 		}
 		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.F1) && to_quit == cg && !game_end) UnityEngine.Application.LoadLevel("main_menu");
-		// The ray is cast through the fixed screen point (300,300), which works as the crosshair
-		// in the 600x600 GUI layout, not through the mouse position.
-		UnityEngine.Ray screenPointToRay = UnityEngine.Camera.main.ScreenPointToRay(new UnityEngine.Vector3(300,300,0));
+		// The ray is cast through the crosshair at (300,300) of the 600x600 GUI layout, not through
+		// the mouse position; GUI y runs top-down while the ray's screen y runs bottom-up.
+		UnityEngine.Ray screenPointToRay = UnityEngine.Camera.main.ScreenPointToRay(new UnityEngine.Vector3(300,UnityEngine.Screen.height - 300,0));
 		UnityEngine.RaycastHit hit = default(UnityEngine.RaycastHit);
 		if(UnityEngine.Physics.Raycast(screenPointToRay, out hit) && !game_end)
 		{

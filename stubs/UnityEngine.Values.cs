@@ -101,6 +101,7 @@ namespace UnityEngine {
 
 	public static class Screen {
 		public static bool lockCursor;
+		public static int height = 600;
 	}
 
 	public enum KeyCode { Escape, F1, R, Mouse0, Mouse1 }

@@ -122,13 +122,24 @@ public class JobTests {
 		Assert.Equal("normal", phone.phn_state);
 		Assert.True(Game.can_control && look.enabled);
 		Assert.Equal(0, Game.overlay.a);
+		phone.SetPlayer(Game.player.transform);
+		Assert.Same(Game.player.GetComponent<PhotonView>(), phone.player_st_net);
 	}
 
 	[Fact]
 	public void doorknob_finishes_bed_lifts_and_things_send_dialog_in_the_networked_level() {
 		Game.join();
 		var core = GameObject.Find("_level_core").AddComponent<Receiver>();
-		Game.type("goto doorknob", "press Mouse0", "wait 0.3");
+		var copy = PhotonNetwork.Instantiate("playerprefab", Vector3.zero, Quaternion.identity, 0).GetComponent<scr_network_character>();
+		copy.photonView.isMine = false; // another player's copy, at this player's door
+		Game.type("goto doorknob");
+		var stream = new PhotonStream(true);
+		Game.player.GetComponent<scr_network_character>().OnPhotonSerializeView(stream, null);
+		stream.isWriting = false;
+		copy.OnPhotonSerializeView(stream, null);
+		copy.transform.position = Game.player.transform.position;
+		Game.type("press Mouse0", "wait 0.3");
+		Assert.False(copy.session_finished || copy.no_cursor);
 		Assert.Contains("Logo: Game session finished", Engine.screen);
 		Assert.Contains("sound: open plays open", Game.printed());
 		Assert.False(Game.can_control);
