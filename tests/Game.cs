@@ -35,6 +35,17 @@ static class Game {
 	public static GameObject player { get { return Camera.main.transform.parent.gameObject; } }
 	public static bool can_control { get { return player.GetComponent<CharacterMotor>().canControl; } }
 	public static Color overlay { get { return Camera.main.transform.Find("fx_camera/fx_black").renderer.material.color; } }
+	// another player's copy of this client's character, at the origin, given the pose this client sends
+	public static scr_network_character remote_copy() {
+		var owner = player.GetComponent<scr_network_character>();
+		var copy = PhotonNetwork.Instantiate("playerprefab", Vector3.zero, Quaternion.identity, 0).GetComponent<scr_network_character>();
+		copy.photonView.isMine = false;
+		var stream = new PhotonStream(true);
+		owner.OnPhotonSerializeView(stream, null);
+		stream.isWriting = false;
+		copy.OnPhotonSerializeView(stream, null);
+		return copy;
+	}
 	public static T find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 }
 

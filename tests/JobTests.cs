@@ -63,14 +63,9 @@ public class JobTests {
 		var owner = Game.player.GetComponent<scr_network_character>();
 		Assert.Equal("playerprefab" + owner.photonView.viewID, owner.name);
 		Assert.All(owner.portals, p => Assert.StartsWith("_spawn_point", p.name));
-		var copy = PhotonNetwork.Instantiate("playerprefab", Vector3.zero, Quaternion.identity, 0).GetComponent<scr_network_character>();
-		copy.photonView.isMine = false;
 		owner.transform.position = new Vector3(3, 0, 4);
 		owner.transform.rotation = new Quaternion(0, 1, 0, 0);
-		var stream = new PhotonStream(true);
-		owner.OnPhotonSerializeView(stream, null);
-		stream.isWriting = false;
-		copy.OnPhotonSerializeView(stream, null);
+		var copy = Game.remote_copy();
 		Engine.run(0.1f);
 		Assert.InRange(Vector3.Distance(copy.transform.position, owner.transform.position), 1, 4);
 		var controller = owner.GetComponent<CharacterController>();
@@ -130,13 +125,8 @@ public class JobTests {
 	public void doorknob_finishes_bed_lifts_and_things_send_dialog_in_the_networked_level() {
 		Game.join();
 		var core = GameObject.Find("_level_core").AddComponent<Receiver>();
-		var copy = PhotonNetwork.Instantiate("playerprefab", Vector3.zero, Quaternion.identity, 0).GetComponent<scr_network_character>();
-		copy.photonView.isMine = false; // another player's copy, at this player's door
 		Game.type("goto doorknob");
-		var stream = new PhotonStream(true);
-		Game.player.GetComponent<scr_network_character>().OnPhotonSerializeView(stream, null);
-		stream.isWriting = false;
-		copy.OnPhotonSerializeView(stream, null);
+		var copy = Game.remote_copy(); // another player's copy, at this player's door
 		copy.transform.position = Game.player.transform.position;
 		Game.type("press Mouse0", "wait 0.3");
 		Assert.False(copy.session_finished || copy.no_cursor);
