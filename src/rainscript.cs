@@ -13,30 +13,29 @@ public class rainscript : UnityEngine.MonoBehaviour
 		UnityEngine.Particle[] particles = particleEmitter.particles;
 		var aliveIndex = new int[particles.Length];
 		int aliveParticleCount = 0;
-		int c1;
 		// Loops up to particleCount rather than the array length, so only live particles are
 		// checked.
-		for (c1 = 0; c1 < particleEmitter.particleCount; c1++)
+		for (int i = 0; i < particleEmitter.particleCount; i++)
 		{
-		    if (particles[c1].energy > burstEnergy) 
+		    if (particles[i].energy > burstEnergy) 
 			{
 				// Apply any effects on the affected particles (i.e. make them yellow)
-		        particles[c1].color = UnityEngine.Color.yellow;
+		        particles[i].color = UnityEngine.Color.yellow;
 				// May as well instantiate something where the particle used to be ;)
-				if(explosionObject) UnityEngine.Object.Instantiate(explosionObject, particles[c1].position, UnityEngine.Quaternion.identity);
+				if(explosionObject) UnityEngine.Object.Instantiate(explosionObject, particles[i].position, UnityEngine.Quaternion.identity);
 		    }
 			else
 			{
 				// Stores the indices of the particles that survive, so the emitter can be rebuilt
 				// with them in their original order.
-				aliveIndex[aliveParticleCount++] = c1;
+				aliveIndex[aliveParticleCount++] = i;
 			}
 		}
 		// Create a new array that only contains unaffected particles
 		UnityEngine.Particle[] newParticles = new UnityEngine.Particle[aliveParticleCount];
-		for (int c3 = 0; c3 < aliveParticleCount; c3++)
+		for (int i = 0; i < aliveParticleCount; i++)
 		{
-			newParticles[c3] = particles[aliveIndex[c3]];
+			newParticles[i] = particles[aliveIndex[i]];
 		}
 		particleEmitter.particles = newParticles;
 	}

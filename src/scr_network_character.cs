@@ -55,9 +55,6 @@ public class scr_network_character : Photon.MonoBehaviour {
 	
 	public void OnGUI() {
 		
-		// Always true, so the check below only tests whether session_finished is set.
-		bool flip_flop = true;
-		
 		GUI.skin = gSkin;
 		
 		// Draws the cursor only while an in-range object is targeted and no interaction has hidden
@@ -70,7 +67,7 @@ public class scr_network_character : Photon.MonoBehaviour {
 		
 		}
 		
-		if (session_finished == flip_flop){
+		if (session_finished){
 			GUI.Label(new Rect (0, 80, 600, 600),"Game session finished", "Logo");
 		}
 		
@@ -275,7 +272,7 @@ public class scr_network_character : Photon.MonoBehaviour {
 		black_scr.GetComponent<Renderer>().material.color = black_color;
 		float time = 0;
 		while (time < fadeLength) {
-			time = time + 1 * Time.deltaTime;
+			time = time + Time.deltaTime;
 			// Reversed bounds make alpha fall from 1 to 0.
 			float alpha = Mathf.InverseLerp(fadeLength, 0, time);
 			black_color = black_scr.GetComponent<Renderer>().material.color;

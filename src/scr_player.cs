@@ -37,12 +37,11 @@ public class scr_player : UnityEngine.MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool cg = true;
 		if (!game_end)
 		{
 			UnityEngine.Screen.lockCursor = true;
 		}
-		if(game_end == cg)
+		if(game_end)
 		{
 			UnityEngine.Screen.lockCursor = false;
 		}
@@ -52,19 +51,19 @@ public class scr_player : UnityEngine.MonoBehaviour
 		{
 			to_quit = !to_quit;
 		}
-		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.F1) && to_quit == cg && !game_end) UnityEngine.Application.LoadLevel("main_menu");
+		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.F1) && to_quit && !game_end) UnityEngine.Application.LoadLevel("main_menu");
 		// The ray is cast through the crosshair at (300,300) of the 600x600 GUI layout, not through
 		// the mouse position; GUI y runs top-down while the ray's screen y runs bottom-up.
-		UnityEngine.Ray screenPointToRay = UnityEngine.Camera.main.ScreenPointToRay(new UnityEngine.Vector3(300,UnityEngine.Screen.height - 300,0));
-		UnityEngine.RaycastHit hit = default(UnityEngine.RaycastHit);
-		if(UnityEngine.Physics.Raycast(screenPointToRay, out hit) && !game_end)
+		UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(new UnityEngine.Vector3(300,UnityEngine.Screen.height - 300,0));
+		UnityEngine.RaycastHit hit;
+		if(UnityEngine.Physics.Raycast(ray, out hit) && !game_end)
 		{
 			if(hit.transform.tag=="Info")
 			{
 				float dist = UnityEngine.Vector3.Distance(hit.transform.position, transform.position);
 				// An object is only interactive within its own obj_range, measured from the
 				// player's position rather than the camera's.
-				if((bool)(UnityEngine.Object)hit.transform && dist <= hit.transform.GetComponent<scr_info>().obj_range)
+				if(hit.transform && dist <= hit.transform.GetComponent<scr_info>().obj_range)
 				{
 					g_info = hit.transform.GetComponent<scr_info>().obj_name;
 					// The story text stays only while the right mouse button is held, so it is
@@ -82,7 +81,7 @@ public class scr_player : UnityEngine.MonoBehaviour
 							// The green door turns the fade overlay white, so FadeIn fades to
 							// white and not to black.
 							transform.Find("MainCamera/fx_camera/fx_black").renderer.material.color = UnityEngine.Color.white;
-							((UnityEngine.AudioSource)(object)transform.Find("sound_open").GetComponent(typeof(UnityEngine.AudioSource))).Play();
+							((UnityEngine.AudioSource)transform.Find("sound_open").GetComponent(typeof(UnityEngine.AudioSource))).Play();
 							// Setting game_end stops further raycast handling and the quit prompt,
 							// and unlocks the cursor on the next frame.
 							game_end = true;
@@ -93,7 +92,7 @@ public class scr_player : UnityEngine.MonoBehaviour
 						if(hit.transform.name=="door_blue")
 						{
 							Boo.Lang.Runtime.RuntimeServices.SetProperty(Boo.Lang.Runtime.RuntimeServices.Invoke(mov_controller, "GetComponent", new object[]{"CharacterMotor"}), "canControl", false);
-							((UnityEngine.AudioSource)(object)transform.Find("sound_open").GetComponent(typeof(UnityEngine.AudioSource))).Play();
+							((UnityEngine.AudioSource)transform.Find("sound_open").GetComponent(typeof(UnityEngine.AudioSource))).Play();
 							game_end = true;
 							StartCoroutine(FadeIn(1.0F));
 							game_end_type="Black";
@@ -124,18 +123,17 @@ public class scr_player : UnityEngine.MonoBehaviour
 	
 	public virtual void OnGUI()
 	{
-		bool y = true;
 		UnityEngine.GUI.skin = gSkin;
 		// The end text only appears once the overlay is fully opaque (alpha 1), which means after
 		// the FadeIn has finished.
-		if(game_end == y) if(!(transform.Find("MainCamera/fx_camera/fx_black").renderer.material.color.a < 1.0F))
+		if(game_end) if(!(transform.Find("MainCamera/fx_camera/fx_black").renderer.material.color.a < 1.0F))
 		{
 			if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape)) UnityEngine.Application.Quit ();
 			if(game_end_type=="White") UnityEngine.GUI.Label(new UnityEngine.Rect(0,50,600,600), "Game Session\nfinished", "SessWhite");
 			if(game_end_type=="Black") UnityEngine.GUI.Label(new UnityEngine.Rect(0,50,600,600), "Game Session\nfinished", "SessEnd");
 			if(game_end_type=="Interrupted") UnityEngine.GUI.Label(new UnityEngine.Rect(0,50,600,600), "Game Session interrupted", "SessEnd");
 		}
-		if(to_quit == y) UnityEngine.GUI.Label(new UnityEngine.Rect(150,50,600,600), "Are you sure you want to quit?"+"\nF1  - quit"+"\nEsc - return", "text1");
+		if(to_quit) UnityEngine.GUI.Label(new UnityEngine.Rect(150,50,600,600), "Are you sure you want to quit?"+"\nF1  - quit"+"\nEsc - return", "text1");
 		// The crosshair texture is drawn only while an Info object is within range.
 		if(g_info!=string.Empty) UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0,0,600,600), gui_cursor);
 	}

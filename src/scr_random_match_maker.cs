@@ -27,7 +27,7 @@ public partial class scr_random_match_maker : Photon.MonoBehaviour
 	{
 		// Only clients using the same version string "1.0" will see each other's rooms.
 		PhotonNetwork.ConnectUsingSettings("1.0");
-		ScenePhotonView = (PhotonView)(object)GetComponent(typeof(PhotonView));
+		ScenePhotonView = (PhotonView)GetComponent(typeof(PhotonView));
 		UnityEngine.MonoBehaviour.print(ScenePhotonView);
 	}
 	

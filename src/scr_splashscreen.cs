@@ -3,9 +3,8 @@ public class scr_splashscreen : UnityEngine.MonoBehaviour
 {
 	public virtual void Start()
 	{
-		float a = 0;
 		UnityEngine.Color c = renderer.material.color;
-		c.a = a;
+		c.a = 0;
 		renderer.material.color = c;
 	}
 	
@@ -20,9 +19,8 @@ public class scr_splashscreen : UnityEngine.MonoBehaviour
 		renderer.material.color = c;
 		if(renderer.material.color.a > 1.0F)
 		{	
-			a = 1.0F;
 			c = renderer.material.color;
-			c.a = a;
+			c.a = 1.0F;
 			renderer.material.color = c;
 			// This runs on every frame once the alpha has passed 1, so several EndSplashScreen
 			// coroutines can be started before the level loads.
