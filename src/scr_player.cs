@@ -76,7 +76,7 @@ public class scr_player : UnityEngine.MonoBehaviour
 						{
 							// Both doors freeze movement through CharacterMotor.canControl before
 							// the fade, so the player can't walk during the ending.
-							Boo.Lang.Runtime.RuntimeServices.SetProperty(Boo.Lang.Runtime.RuntimeServices.Invoke(mov_controller, "GetComponent", new object[]{"CharacterMotor"}), "canControl", false);
+							((UnityEngine.Component)mov_controller).GetComponent<CharacterMotor>().canControl = false;
 							UnityEngine.RenderSettings.ambientLight = UnityEngine.Color.white;
 							// The green door turns the fade overlay white, so FadeIn fades to
 							// white and not to black.
@@ -91,7 +91,7 @@ public class scr_player : UnityEngine.MonoBehaviour
 						}
 						if(hit.transform.name=="door_blue")
 						{
-							Boo.Lang.Runtime.RuntimeServices.SetProperty(Boo.Lang.Runtime.RuntimeServices.Invoke(mov_controller, "GetComponent", new object[]{"CharacterMotor"}), "canControl", false);
+							((UnityEngine.Component)mov_controller).GetComponent<CharacterMotor>().canControl = false;
 							((UnityEngine.AudioSource)transform.Find("sound_open").GetComponent(typeof(UnityEngine.AudioSource))).Play();
 							game_end = true;
 							StartCoroutine(FadeIn(1.0F));
