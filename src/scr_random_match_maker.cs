@@ -63,7 +63,7 @@ public partial class scr_random_match_maker : Photon.MonoBehaviour
 		CreateCharacter();
 	}
 	
-	public virtual void OnPhotonPlayerDisconnected(object PhotonPlayer)
+	public virtual void OnPhotonPlayerDisconnected(object player)
 	{
 		UnityEngine.MonoBehaviour.print("Left");
 		// Only the master client sends RemovePlayer, so each leaving player is counted down once
@@ -71,7 +71,7 @@ public partial class scr_random_match_maker : Photon.MonoBehaviour
 		if(PhotonNetwork.isMasterClient) ((PhotonView)ScenePhotonView).RPC("RemovePlayer", PhotonTargets.All);
 	}
 	
-	public virtual void OnMasterClientSwitched(object PhotonPlayer)
+	public virtual void OnMasterClientSwitched(object new_master)
 	{
 		if(PhotonNetwork.connected) UnityEngine.MonoBehaviour.print("Golly gosh!");
 	}
