@@ -1,11 +1,11 @@
-// One test a job of ../shared/JOBS.md, through the scripts as the example's levels join them.
+// One test for each thing the game does, through the scripts as the example's levels join them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests {
+public class FeatureTests {
 	[Fact]
 	public void splash_fades_in_holds_then_loads_scene_snow() {
 		Game.load("splash");
